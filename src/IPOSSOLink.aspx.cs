@@ -1,0 +1,112 @@
+using System;
+using System.Linq;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using FT.MemberManagement.BL;
+using FT.GenericBL;
+using System.Threading;
+using System.Collections.Specialized;
+using System.Net;
+using System.IO;
+using Newtonsoft.Json;
+
+public partial class IPOSSOLink : FT.BasePageUI
+{
+    NameValueCollection nvQS = new NameValueCollection();
+    public string strUserId = System.String.Empty;
+
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (!IsPostBack)
+        {
+            postIPOSSOLink();
+        }
+    }
+
+    private void postIPOSSOLink()
+    {
+        try
+        {
+            string strEmail = "";
+            string strPwd = "";
+            string strLoginurl = "";
+            string response = "";
+            if (Request.QueryString.Count > 0)
+            {
+                nvQS = Request.QueryString;
+            }
+            if (nvQS.AllKeys.Count() > 0)
+            {
+                if (nvQS["UserId"] != null)
+                {
+                    strUserId = Convert.ToString(nvQS["UserId"]).Trim();
+                }
+
+                strEmail = strUserId + "@sso-client.example";
+                strPwd = strUserId + "1234";
+                strLoginurl = ConfigManager.IPO_SSO_LINK_URL;
+
+
+                HttpWebRequest httpReq = null;
+                httpReq = (HttpWebRequest)WebRequest.Create(strLoginurl);
+                httpReq.Method = "POST";
+                httpReq.ContentType = "application/json;";
+
+                var login = new { Username = strEmail, Password = strPwd, ClientCode = strUserId };
+
+                string strRequestJson = JsonConvert.SerializeObject(login);
+                
+                string sMethodName = Convert.ToString(System.Reflection.MethodBase.GetCurrentMethod().Name);
+                ErrorLog.WriteLog("IPOSSOLink.aspx.cs", sMethodName, "Url:" + strLoginurl + " Request ClientCode: " + strUserId + "\n");
+
+                using (var streamWriter = new StreamWriter(httpReq.GetRequestStream()))
+                {
+                    streamWriter.Write(strRequestJson);
+                    
+                }
+
+                HttpWebResponse httpRes = (HttpWebResponse)httpReq.GetResponse();
+
+                using (var streamReader = new StreamReader(httpRes.GetResponseStream()))
+                {
+                    response = streamReader.ReadToEnd();
+                    
+                }
+
+                ErrorLog.WriteLog("IPOSSOLink.aspx.cs", "postIPOSSOLink", "Response:" + response + "\n");
+
+                dynamic obj = JsonConvert.DeserializeObject(response);
+
+                string status = obj.status;
+                if (status.ToUpper() == "Success".ToUpper())
+                {
+                    if (obj.data != null)
+                    {
+                        string my_url = obj.data.url;
+                        HttpContext.Current.Response.Redirect(my_url);
+                        Response.End();
+                    }
+                }
+                else
+                {
+                    Response.Write("<script language=javascript>alert('Invalid Client Code'); </script>");
+                    Response.Write("<script language=javascript>window.close();</script>");
+                    Response.End();
+                }
+                
+            }
+        }
+        catch (ThreadAbortException ex)
+        {
+            FT.LogWriter.WriteLog("IPOSSOLink.aspx", "postIPOSSOLink", ex.ToString(), "PG");
+        }
+        catch (Exception ex)
+        {
+            ErrorLog.WriteLog("IPOSSOLink.aspx", "postIPOSSOLink: ", ex.Message.ToString());
+        }
+    }
+}
