@@ -1,0 +1,22 @@
+using System;
+using System.IO;
+using System.Web;
+
+namespace FT
+{
+    public static class LogWriter
+    {
+        private static readonly object objLock = new object();
+
+        public static void WriteLog(string strPage, string strMethod, string strMessage, string strModule)
+        {
+            string strFolder = Path.Combine(HttpRuntime.AppDomainAppPath, "Logs");
+            string strFile = Path.Combine(strFolder, strModule + "_" + DateTime.Now.ToString("yyyyMMdd") + ".log");
+            lock (objLock)
+            {
+                Directory.CreateDirectory(strFolder);
+                File.AppendAllText(strFile, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + strPage + " " + strMethod + ": " + strMessage + Environment.NewLine);
+            }
+        }
+    }
+}
