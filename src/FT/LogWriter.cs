@@ -10,12 +10,13 @@ namespace FT
 
         public static void WriteLog(string strPage, string strMethod, string strMessage, string strModule)
         {
+            DateTime dtNow = DateTime.Now;
             string strFolder = Path.Combine(HttpRuntime.AppDomainAppPath, "Logs");
-            string strFile = Path.Combine(strFolder, strModule + "_" + DateTime.Now.ToString("yyyyMMdd") + ".log");
+            string strFile = Path.Combine(strFolder, strModule + "_" + dtNow.ToString("yyyyMMdd") + ".log");
             lock (objLock)
             {
                 Directory.CreateDirectory(strFolder);
-                File.AppendAllText(strFile, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + strPage + " " + strMethod + ": " + strMessage + Environment.NewLine);
+                File.AppendAllText(strFile, dtNow.ToString("yyyy-MM-dd HH:mm:ss") + " " + strPage + " " + strMethod + ": " + strMessage + Environment.NewLine);
             }
         }
     }
