@@ -107,6 +107,8 @@ public partial class IPOSSOLink : FT.BasePageUI
         catch (Exception ex)
         {
             ErrorLog.WriteLog("IPOSSOLink.aspx", "postIPOSSOLink: ", ex.Message.ToString());
+            Response.Write("<script language=javascript>alert('IPO login is not available now, please try again later'); </script>");
+            Response.Write("<script language=javascript>window.close();</script>");
         }
     }
 }

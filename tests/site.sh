@@ -17,7 +17,7 @@ check "unknown code alerts" grep -q "alert('Invalid Client Code').* 200$" <<< "$
 check "calls are logged" grep_log 'Request ClientCode: X9'
 check "answers are logged" grep_log 'Response:{"status": "Failure"}'
 pkill -P $run -f stubs/sso.py; sleep 1
-check "failure gives empty body" test -z "$(curl -s "$page=C1001")"
+check "failure alerts the user" grep -q "alert('IPO login is not available now" <<< "$(curl -s "$page=C1001")"
 check "failure is logged" grep_log 'postIPOSSOLink: : .*refused'
 echo "$pass passed, $fail failed"
 [ $fail = 0 ]
