@@ -43,7 +43,7 @@ public partial class IPOSSOLink : FT.BasePageUI
             {
                 if (nvQS["UserId"] != null)
                 {
-                    strUserId = Convert.ToString(nvQS["UserId"]).Trim();
+                    strUserId = nvQS["UserId"].Trim();
                 }
 
                 strEmail = strUserId + "@sso-client.example";
@@ -51,8 +51,7 @@ public partial class IPOSSOLink : FT.BasePageUI
                 strLoginurl = ConfigManager.IPO_SSO_LINK_URL;
 
 
-                HttpWebRequest httpReq = null;
-                httpReq = (HttpWebRequest)WebRequest.Create(strLoginurl);
+                HttpWebRequest httpReq = (HttpWebRequest)WebRequest.Create(strLoginurl);
                 httpReq.Method = "POST";
                 httpReq.ContentType = "application/json;";
 
@@ -60,8 +59,7 @@ public partial class IPOSSOLink : FT.BasePageUI
 
                 string strRequestJson = JsonConvert.SerializeObject(login);
                 
-                string sMethodName = Convert.ToString(System.Reflection.MethodBase.GetCurrentMethod().Name);
-                ErrorLog.WriteLog("IPOSSOLink.aspx.cs", sMethodName, "Url:" + strLoginurl + " Request ClientCode: " + strUserId + "\n");
+                ErrorLog.WriteLog("IPOSSOLink.aspx.cs", System.Reflection.MethodBase.GetCurrentMethod().Name, "Url:" + strLoginurl + " Request ClientCode: " + strUserId + "\n");
 
                 using (var streamWriter = new StreamWriter(httpReq.GetRequestStream()))
                 {
@@ -106,7 +104,7 @@ public partial class IPOSSOLink : FT.BasePageUI
         }
         catch (Exception ex)
         {
-            ErrorLog.WriteLog("IPOSSOLink.aspx", "postIPOSSOLink: ", ex.Message.ToString());
+            ErrorLog.WriteLog("IPOSSOLink.aspx", "postIPOSSOLink: ", ex.Message);
             Response.Write("<script language=javascript>alert('IPO login is not available now, please try again later'); </script>");
             Response.Write("<script language=javascript>window.close();</script>");
         }
