@@ -84,8 +84,8 @@ public partial class IPOSSOLink : FT.BasePageUI
                 {
                     if (obj.data != null)
                     {
-                        string my_url = obj.data.url;
-                        HttpContext.Current.Response.Redirect(my_url);
+                        string strUrl = obj.data.url;
+                        HttpContext.Current.Response.Redirect(strUrl);
                         Response.End();
                     }
                 }
